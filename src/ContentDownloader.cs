@@ -21,15 +21,42 @@ public class ContentDownloader : IDisposable {
     public event FailedHandler Failed;
     private string bucket;
     private Dictionary<string, ContentItem> currentItems;
+    private MonoBehaviour runner;
     
     public ContentDownloader(GameObject go, string bucket) {
         this.bucket = bucket;
+        runner = go.GetComponent<MonoBehaviour>();
     }
     public void CheckForNewContent() {
         string tmpPath = Application.persistentDataPath + "/" + tempDirName;
         if (!Directory.Exists(tmpPath)) {
             Directory.CreateDirectory(tmpPath);
         }
+        runner.StartCoroutine(Download(GetPlatformName() + "/" + indexFileName, tmpPath + "/" + indexFileName, OnIndexDownloaded, OnIndexDownloadFailed));
+    }
+
+    private System.Collections.IEnumerator Download(string name, string path, Action<string> done, Action<string> failed) {
+        WWW www = new WWW(baseURL + bucket + "/" + name);
+        yield return www;
+        if (www.error != null) {
+            failed(www.error);
+        } else {
+            File.WriteAllBytes(path, www.bytes);
+            done(path);
+        }
+    }
+
+    private System.Collections.IEnumerator DownloadItems(List<ContentItem> toDownload) {
+        string tmpPath = Application.persistentDataPath + "/" + tempDirName;
+        for (int i = 0; i < toDownload.Count; i ++) {
+            currentFetch = toDownload[i];
+            yield return runner.StartCoroutine(Download(GetPlatformName() + "/" + currentFetch.fileName, tmpPath + "/" + Path.GetFileName(currentFetch.fileName), OnItemDownloaded, OnItemDownloadFailed));
+            if (Downloading != null) {
+                Downloading((float)(i + 1) / toDownload.Count);
+            }
+        }
+        writeIndex();
+        OnNewContent();
     }
 
     public void Reset() {
@@ -86,6 +113,7 @@ public class ContentDownloader : IDisposable {
         }
         List<ContentItem> toDownload = BuildDownloadList(newItems);
         if (toDownload.Count > 0) {
+            runner.StartCoroutine(DownloadItems(toDownload));
         } else {
             OnNoNewContent();
         }

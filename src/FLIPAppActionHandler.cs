@@ -290,8 +290,8 @@ public class FLIPAppActionHandler : MonoBehaviour
 		AchievementsManager.instance.UpdateAchievementProgress();
 		
 		const char splitChar = '~';
-		if (nothing != null)
-			nothing = null;
+		if (nothing == null)
+			nothing = string.Empty;
 		string[] texts = nothing.Split(splitChar);
 	}
 

@@ -121,6 +121,7 @@ public class InAppPurchaseManager : MonoBehaviour
 		currentStoreItem = storeItem;
 		purchaseSuccessfullDelegate = successDel;
 		purchaseCanceledDelegate = cancelDel;
+		directOrigin = origin;
 			
 		PurchaseSuccessful( storeItem.appleProductId, string.Empty );
 		Debug.Log("im at this point");

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Tile : MonoBehaviour
+{
+	public TileType myType;
+	public TileType currentType;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Where used pieces are parked.
+/// </summary>
+public class TilePool : Singleton<TilePool>
+{
+}

@@ -1,0 +1,7 @@
+public enum TileType
+{
+	Normal,
+	ToRoof,
+	SlideAvoidDeath,
+	JumpSlideAvoidDeath
+}
