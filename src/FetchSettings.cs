@@ -44,15 +44,9 @@ public class FetchSettings : Singleton<FetchSettings>
 				return defaultValue;
 			}
 		}
-		switch (value.ValueKind)
+		if (value.ValueKind == JsonValueKind.Number)
 		{
-			case JsonValueKind.Number:
-				return (T)Convert.ChangeType(value.GetDouble(), typeof(T));
-			case JsonValueKind.True:
-			case JsonValueKind.False:
-				return (T)(object)value.GetBoolean();
-			case JsonValueKind.String:
-				return (T)Convert.ChangeType(value.GetString(), typeof(T));
+			return (T)Convert.ChangeType(value.GetDouble(), typeof(T));
 		}
 		return defaultValue;
 	}
