@@ -31,7 +31,6 @@ namespace UnityEngine
 					myMaterial = new Material();
 				return myMaterial;
 			}
-			set { myMaterial = value; }
 		}
 	}
 

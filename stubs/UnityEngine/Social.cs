@@ -86,7 +86,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>FriendsOnly keeps the friends' scores, Week the last seven days, Today the last day.</summary>
+		/// <summary>FriendsOnly keeps the friends' scores, Week the last seven days.</summary>
 		private class Leaderboard : ILeaderboard
 		{
 			public string id { get; set; }
@@ -96,8 +96,7 @@ namespace UnityEngine
 
 			public void LoadScores(Action<bool> callback)
 			{
-				DateTime since = timeScope == TimeScope.Week ? DateTime.Now.AddDays(-7)
-					: timeScope == TimeScope.Today ? DateTime.Now.AddDays(-1) : DateTime.MinValue;
+				DateTime since = timeScope == TimeScope.Week ? DateTime.Now.AddDays(-7) : DateTime.MinValue;
 				scores = allScores.Where(s => s.board == id && s.date >= since
 					&& (userScope == UserScope.Global || localUser.friends.Any(f => f.id == s.userID))).ToArray();
 				callback(user.authenticated);
@@ -116,7 +115,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public enum TimeScope
 	{
-		Today,
 		Week,
 		AllTime
 	}
