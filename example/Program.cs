@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The start. Unity is the host that loads the game's scripts; this program does the host's part:
 /// it loads the scene, runs frames until the server's settings and prices are in, delivers each
-/// argument as a FLIP message action (as the native layer does), and prints the HUD's badges.
+/// argument as a FLIP message action (as the native layer does), and prints the inventory's coins,
+/// spins and bucks.
 /// </summary>
 public static class Program
 {
@@ -21,7 +22,9 @@ public static class Program
 		for (int frame = 0; frame < 5; frame++)
 			Engine.Step(1f / 30);
 
-		GameHud hud = GameHud.GetInstance;
-		Console.WriteLine("coins " + hud.coinsLabel.text + ", spins " + hud.spinsLabel.text + ", bucks " + hud.bucksLabel.text);
+		InventoryManager inventory = InventoryManager.instance;
+		Console.WriteLine("coins " + inventory.GetItemCount(InventoryManager.ComsumableType.Coins)
+			+ ", spins " + inventory.GetItemCount(InventoryManager.ComsumableType.Spins)
+			+ ", bucks " + inventory.GetItemCount(InventoryManager.ComsumableType.Bucks));
 	}
 }
