@@ -128,7 +128,7 @@ public class ContentDownloader : IDisposable {
     private static Dictionary<string, ContentItem> LoadItems(string path) {
         UtilScript.Log("Loading index from " + path);
         Dictionary<string, ContentItem> items = new Dictionary<string, ContentItem>();
-        StreamReader reader = new StreamReader(path);
+        using StreamReader reader = new StreamReader(path);
         string line = null;
         while ((line = reader.ReadLine()) != null) {
             line = line.Trim();

@@ -255,12 +255,16 @@ public class FLIPAppActionHandler : MonoBehaviour
 
 	private void HandleStore(string nothing)
 	{
-		// Assumes the HUD instance exists, unlike the currency handlers which check for it first.
+		// Ignored when no HUD instance exists, like the currency handlers.
+		if (GameHud.GetInstance == null)
+			return;
 		GameHud.GetInstance.ShowStore("Pull Message", false);
 	}
 	
 	private void HandleFemale(string nothing)
 	{
+		if (GameHud.GetInstance == null)
+			return;
 		GameHud.GetInstance.BuyFemaleAndPlay();
 	}
 	

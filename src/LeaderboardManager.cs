@@ -94,6 +94,8 @@ public class LeaderboardManager : MonoBehaviour {
 			if (success && leaderboard.scores.Length > 0) 
 			{
 				string text = "Leaderboard:\n";
+				scoreToName.Clear();
+				scoreList.Clear();
 				foreach (IScore score in leaderboard.scores) 
 				{
 					if (idToUserName.ContainsKey(score.userID))

@@ -147,11 +147,11 @@ public class StoreItem : MonoBehaviour, IComparable {
 		
 		if (currency > -1)
 		{//compare it to currency
-			// Only blocked when neither price is below the currency; a sale price of 50 with 60
+			// Only blocked when neither price is within the currency; a sale price of 50 with 60
 			// currency passes even if the regular price is 80.
-			if (!isOnSale || salePrice >= currency)
+			if (!isOnSale || salePrice > currency)
 			{
-				if (regularPrice >= currency)
+				if (regularPrice > currency)
 					return false;
 			}
 			
@@ -170,8 +170,8 @@ public class StoreItem : MonoBehaviour, IComparable {
 			if (currency > -1)
 			{
 				// Buyable while the level is below the levelBoosts length and the price is
-				// strictly under the currency.
-				return curLevel < thisUpgrade.levelBoosts.Length && thisUpgrade.GetCurrentPrice(StoreManager.instance) < currency;
+				// no more than the currency.
+				return curLevel < thisUpgrade.levelBoosts.Length && thisUpgrade.GetCurrentPrice(StoreManager.instance) <= currency;
 			} else return curLevel < thisUpgrade.levelBoosts.Length;
 		}
 		else if (this is EquipableItem)

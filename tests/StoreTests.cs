@@ -191,6 +191,7 @@ public class StoreTests : SceneTest
 		Assert.Equal(400, mower.GetCurrentPrice(store));
 		Assert.True(mower.IsBuyable());
 		Assert.True(mower.IsBuyable(500));
+		Assert.True(mower.IsBuyable(400));
 		Assert.False(mower.IsBuyable(300));
 		Assert.False(P("BucksPack").IsBuyable());
 
@@ -217,6 +218,7 @@ public class StoreTests : SceneTest
 		Func<object[]> state = () => new object[] { pogo.GetCurrentPrice(StoreManager.instance), pogo.GetCurrencyUsed(), pogo.GetDescription(), pogo.IsMaxed() };
 
 		Assert.Equal(new object[] { 1000, C.Coins, "Power-ups last 20% longer", false }, state());
+		Assert.True(pogo.IsBuyable(1000));
 		for (int i = 0; i < 2; i++)
 			StoreManager.instance.purchaseItem(pogo, InventoryManager.PurchaseType.RealCash);
 		Assert.Equal(new object[] { 10, C.Bucks, "Power-ups last 40% longer", false }, state());
