@@ -191,7 +191,7 @@ public class FLIPAppActionHandler : MonoBehaviour
 	private void HandleMount(string val)
 	{
 		int amount = 0;
-		string[] stringArray = val.Split(new char[1] { ',' });
+		string[] stringArray = val.Split(',');
 		if(int.TryParse(stringArray[1], out amount)) {
 			InventoryManager.instance.AddItemCount(stringArray[0], amount, false);
 		}
