@@ -97,7 +97,7 @@ public class CameraArm : MonoBehaviour {
 		{
 			// The arm tracks the player's height except mid-jump, where it holds its y until the
 			// player falls 1.5 below the last floor or the arm leaves that height.
-			myTransform.position = new Vector3(player.position.x, player.position.y, player.position.z);
+			myTransform.position = player.position;
 		}
 		else
 		{

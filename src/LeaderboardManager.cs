@@ -103,9 +103,8 @@ public class LeaderboardManager : MonoBehaviour {
 						// Scores are keyed by value, so a friend whose score equals one already
 						// stored is left out, and each name is kept once.
 						if (!scoreToName.ContainsKey(score.value) && !scoreToName.ContainsValue(idToUserName[score.userID])) {
-							long newKey = score.value;
-		     				scoreToName.Add(newKey, idToUserName[score.userID]);
-							scoreList.Add(newKey);
+		     				scoreToName.Add(score.value, idToUserName[score.userID]);
+							scoreList.Add(score.value);
 						}
 						
 					}
@@ -142,7 +141,7 @@ public class LeaderboardManager : MonoBehaviour {
 				 && score > lastFriendScoreToBeat)
 			{
 				
-				lastFriendScoreToBeat = (long) score;
+				lastFriendScoreToBeat = score;
 				
 				if (scoreToName.ContainsKey(score)) {
 					return scoreToName[score];

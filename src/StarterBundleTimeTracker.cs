@@ -155,27 +155,27 @@ public static class StarterBundleTimeTracker {
 		
 		// Example: 93784 s gives 1 day, then 7384 s gives 2 hours, then 184 s gives 3 minutes:
 		// "Only 1 day 2 hours 3 minutes  left!".
-		int days = UnityEngine.Mathf.FloorToInt(seconds / DAY);
+		int days = Mathf.FloorToInt(seconds / DAY);
 		if (days > 0){
-			seconds = seconds - ((float) days * DAY);
+			seconds = seconds - days * DAY;
 			msg += string.Format("{0} {1} ",
 				days,
 				days != 1 ? "days" : "day"
 			);
 		}
-		int hours = UnityEngine.Mathf.FloorToInt(seconds / HOUR);
+		int hours = Mathf.FloorToInt(seconds / HOUR);
 		// Once a larger unit is shown, smaller units appear even at zero, e.g. "1 day 0 hours 5
 		// minutes".
 		if (hours > 0 || days > 0){
-			seconds = seconds - ((float) hours * HOUR);
+			seconds = seconds - hours * HOUR;
 			msg += string.Format("{0} {1} ",
 				hours,
 				hours != 1 ? "hours" : "hour"
 			);
 		}
-		int minutes = UnityEngine.Mathf.FloorToInt(seconds / MINUTE);
+		int minutes = Mathf.FloorToInt(seconds / MINUTE);
 		if (minutes > 0 || days > 0 || hours > 0){
-			seconds = seconds - ((float) minutes * MINUTE);
+			seconds = seconds - minutes * MINUTE;
 			msg += string.Format("{0} {1} ",
 				minutes,
 				minutes != 1 ? "minutes" : "minute"
