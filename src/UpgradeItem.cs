@@ -24,15 +24,14 @@ public class UpgradeItem : StoreItem {
 			isConsumable = false;
 		}
 		
-		public int GetCurrentUpdateLevel()
+		public int GetCurrentUpgradeLevel()
 		{
-			int currLevel = InventoryManager.instance.GetItemCount(upgradableType);
-			return currLevel;
+			return InventoryManager.instance.GetItemCount(upgradableType);
 		}
 	
 		public override string GetDescription()
 		{
-			int currLevel = GetCurrentUpdateLevel();
+			int currLevel = GetCurrentUpgradeLevel();
 			if (currLevel < levelCosts.Length)
 				return levelDescriptions[currLevel];
 			return maxUpgradeString;
@@ -45,7 +44,7 @@ public class UpgradeItem : StoreItem {
 		public override int GetCurrentPrice(StoreManager storeManager)
 		{ 
 			storeManager.UpdateCloudPrices(this);
-			int currLevel = GetCurrentUpdateLevel();
+			int currLevel = GetCurrentUpgradeLevel();
 			if (currLevel < levelCosts.Length)
 				return levelCosts[currLevel];
 			
@@ -56,7 +55,7 @@ public class UpgradeItem : StoreItem {
 		
 		public override InventoryManager.ComsumableType GetCurrencyUsed()
 		{
-			int currLevel = GetCurrentUpdateLevel();
+			int currLevel = GetCurrentUpgradeLevel();
 			if (currLevel < levelCosts.Length)
 				return levelCurrency[currLevel];
 				
@@ -69,7 +68,7 @@ public class UpgradeItem : StoreItem {
 		/// </summary>
 		public bool IsMaxed()
 		{
-			int currLevel = GetCurrentUpdateLevel();
+			int currLevel = GetCurrentUpgradeLevel();
 			if (currLevel >= levelCosts.Length)
 				return true;
 			
